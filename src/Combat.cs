@@ -266,6 +266,7 @@ public class Combat : MonoBehaviour {
 		}
 		else {
 			Text2.text += "I have won the fight.";
+			endFight ();
 		}
 
 		if (enemyNum > 0) {
@@ -310,9 +311,8 @@ public class Combat : MonoBehaviour {
 					playerHealth -= (int) temp - defense;
 					PlayerPrefs.SetInt ("PlayerHP", playerHealth);
 
-					// This reports the base enemyDamage, not the amount actually subtracted after
-					// advantage and armor.
-					damageTaken += enemyDamage;
+					// This reports the amount actually subtracted after advantage and armor.
+					damageTaken += (int) temp - defense;
 					playerTookDmg = true;
 				}
 			}
@@ -471,6 +471,6 @@ public class Combat : MonoBehaviour {
 
 
 	private void endFight () {
-
+		Application.LoadLevel ("MapUI");
 	}
 }
