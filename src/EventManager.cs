@@ -236,6 +236,9 @@ public class EventManager : MonoBehaviour {
 		case 3:
 			Event3_2();
 			break;
+		case 4:
+			Event4_2();
+			break;
 		default:
 			break;
 		}
@@ -477,6 +480,11 @@ public class EventManager : MonoBehaviour {
 	
 	private void Event4_2()
 	{
-	
+		changeSecondBox("I buy the rifle mod. That should make my shots count.");
+		// Trade only appears above 100 cash, so at least 1 cash is left afterwards.
+		addCash(-100);
+		PlayerPrefs.SetInt("RifleMod", 1);
+		ButtonC1.SetActive(false);
+		ButtonB1.SetActive(false);
 	}
 }
