@@ -49,9 +49,10 @@ public static class Host
 		float seconds;
 		if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
 		{
-			for (float t = FrameLength; t < seconds + 0.001f && !Frame(); t += FrameLength)
+			float waited = 0;
+			while (waited < seconds - 0.001f && !Frame())
 			{
-				// Frame plays the frame; a new scene stops the wait.
+				waited += FrameLength;
 			}
 			return;
 		}
