@@ -113,11 +113,16 @@ public static class Host
 		foreach (MonoBehaviour script in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<MonoBehaviour>()).Where(s => s != null))
 		{
 			MethodInfo method = script.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-			ParameterInfo[] parameters = method == null ? null : method.GetParameters();
+			if (method == null)
+			{
+				continue;
+			}
+			ParameterInfo[] parameters = method.GetParameters();
+			Type type = parameters.Length == 1 ? parameters[0].ParameterType : null;
 			float number = 0;
-			if (method == null || (parameters.Length == 0 ? arg != null : parameters.Length > 1 || arg == null
-				|| parameters[0].ParameterType != typeof(int) && parameters[0].ParameterType != typeof(float)
-				|| !float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number)))
+			bool numeric = (type == typeof(int) || type == typeof(float)) && arg != null
+				&& float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
+			if (parameters.Length == 0 ? arg != null : !numeric)
 			{
 				continue;
 			}
@@ -127,7 +132,7 @@ public static class Host
 				Console.WriteLine("hidden: " + name);
 				return;
 			}
-			object[] args = parameters.Length == 0 ? new object[0] : new[] { parameters[0].ParameterType == typeof(int) ? (object)(int)number : number };
+			object[] args = parameters.Length == 0 ? new object[0] : new[] { type == typeof(int) ? (object)(int)number : number };
 			try { method.Invoke(script, args); }
 			catch (TargetInvocationException e) { Engine.Log(e.InnerException); }
 			return;

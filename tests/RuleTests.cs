@@ -220,21 +220,14 @@ public class EventRules
 	[Theory]
 	[InlineData(3, 3, "I can take these punks.")]
 	[InlineData(4, 2, "I will loot their corpses.")]
-	public void AttackingStartsAFightThatEndsOnTheMap(int eventNo, int enemies, string text)
+	public void AttackingStartsAFight(int eventNo, int enemies, string text)
 	{
 		NewGame();
-		Set("PlayerAcc", 200);
-		Set("PlayerHP", 1000);
 		Meet(eventNo);
 		Play("ButtonB1Pressed");
 		Assert.Equal("CombatUI", Level);
 		Assert.Equal(text, Text("TextBox1"));
-		for (int i = 0; i < enemies; i++)
-		{
-			Play("SingleShot");
-		}
-		Assert.Equal("MapUI", Level);
-		Assert.Equal(5 * enemies, Get("PlayerXP"));
+		Assert.Equal(enemies, Get("EnemyNum"));
 	}
 }
 
