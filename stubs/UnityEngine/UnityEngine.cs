@@ -212,7 +212,7 @@ namespace UnityEngine
 			buttonsNext = new HashSet<string>();
 			StartScripts();
 			Physics(seconds);
-			foreach (MonoBehaviour script in Scripts())
+			foreach (MonoBehaviour script in Active<MonoBehaviour>())
 			{
 				if (script.started && script.gameObject.activeInHierarchy)
 				{
@@ -301,14 +301,12 @@ namespace UnityEngine
 
 		static void StartScripts()
 		{
-			foreach (MonoBehaviour script in Scripts().Where(s => !s.started))
+			foreach (MonoBehaviour script in Active<MonoBehaviour>().Where(s => !s.started))
 			{
 				script.started = true;
 				Call(script, "Start");
 			}
 		}
-
-		static List<MonoBehaviour> Scripts() { return Active<MonoBehaviour>(); }
 
 		static List<T> Active<T>() where T : Component
 		{
