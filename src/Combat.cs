@@ -161,6 +161,7 @@ public class Combat : MonoBehaviour {
 		}
 
 		if (playerAmmo <= 0) {
+			mag = 0;
 			buttonA1.SetActive(false);		
 			buttonA2.SetActive(false);
 			buttonB1.SetActive(false);
@@ -383,7 +384,7 @@ public class Combat : MonoBehaviour {
 		// Each of the sprayDice rolls can kill one enemy, at -15 accuracy per roll.
 		for (int i =0; i < sprayDice; i++) {
 			int dice = Random.Range (1,101);
-			if (dice < (playerAccuracy - 15)) {
+			if (dice < (playerAccuracy - 15) && enemyNum > 0) {
 				enemyNum -= 1;
 				playerKilledThisTurn = true;
 				giveXP ();
@@ -402,7 +403,11 @@ public class Combat : MonoBehaviour {
 		movedThisTurn = false;
 		playerAttackedThisTurn = false;
 		turnNum ++;
-		mag = magSize;
+		// The missing bullets come from the ammo reserve, as far as it goes, and the reserve is saved.
+		int loaded = Mathf.Min (magSize - mag, playerAmmo);
+		mag += loaded;
+		playerAmmo -= loaded;
+		PlayerPrefs.SetInt ("PlayerAmmo", playerAmmo);
 		playerKilledThisTurn = false;
 
 		handleEnemyAttack ();

@@ -334,8 +334,9 @@ public class EventManager : MonoBehaviour {
 	{
 		changeFirstBox("Some poor wastelander, brought back to life.");
 		changeSecondBox("He doesn't have much, but awards me with some junk.");
-		// Both choices give 5 junk. They differ only in reputation: +7 here against -10 for
-		// killing.
+		// Both choices give 5 junk. Giving costs 2 food, so at least 1 is left, and gives +7
+		// reputation against -10 for killing.
+		addFood(-2);
 		addReputation(7);
 		addJunk(5);
 		ButtonB1.SetActive(false);

@@ -52,7 +52,7 @@ public class MapUI : MonoBehaviour {
 		isPlayerMoving = false;
 		Player.rigidbody2D.velocity = new Vector2(0f, 0f);
 		// check that this is not same place
-		if (arrivedTownPos.x != PlayerPrefs.GetFloat("arrivedPosX") && arrivedTownPos.y != PlayerPrefs.GetFloat("arrivedPosY"))
+		if (arrivedTownPos.x != PlayerPrefs.GetFloat("arrivedPosX") || arrivedTownPos.y != PlayerPrefs.GetFloat("arrivedPosY"))
 		{
 			// Save where the player arrived @ so we can load correct UI scene
 			PlayerPrefs.SetFloat("arrivedPosX", arrivedTownPos.x);
@@ -68,7 +68,7 @@ public class MapUI : MonoBehaviour {
 		// Velocity is cleared before each new push, so a click changes direction instead of adding
 		// to the old motion.
 		Player.rigidbody2D.velocity = new Vector2(0f, 0f);
-		// Move towards town only when it's a different town
+		// Move towards a different town
 		if (moveToPos != arrivedPos)
 		{
 			isPlayerMoving = true;
@@ -78,8 +78,8 @@ public class MapUI : MonoBehaviour {
 			PlayerPrefs.SetInt("DailyCost", 1);
 			Player.rigidbody2D.AddForce(Direction * moveSpeed );
 		}
-		// This prevents us from unclicking on the town we arrived by accident
-		else if (!isPlayerMoving)
+		// or back to the town we arrived at, also while on the way to another
+		else
 		{
 			isPlayerMoving = true;
 			print ("Move function is called to " + moveToPos);

@@ -83,9 +83,9 @@ public class StatusUI : MonoBehaviour {
 		
 		// On level-up the count rises, XP returns to 0 and the skill scene loads. LoadLevel takes
 		// effect at the end of the frame, so the lines below still run on this tick.
-		if (PlayerPrefs.GetInt("PlayerXP") >= 100)
+		if (playerXP >= borderXP)
 		{
-			Debug.Log ("XP is > 100 " +  " PlayerXPCount + 1 \n Reset XP to default");
+			Debug.Log ("XP is >= PlayerXPN " +  " PlayerXPCount + 1 \n Reset XP to default");
 			PlayerXPCount = PlayerPrefs.GetInt("PlayerXPCount");
 			PlayerXPCount += 1;
 			PlayerPrefs.SetInt("PlayerXPCount", PlayerXPCount);

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 using static Game;
 
@@ -34,6 +35,20 @@ public class RoadRules
 		Set("DailyCost", 1);
 		Play("wait 1.1");
 		Assert.Equal(expected, Get("PlayerHP"));
+	}
+
+	[Fact]
+	public void TheFirstTownCanBeChosenOnTheWayToAnother()
+	{
+		NewGame();
+		PlayerPrefs.SetFloat("1x", -8.5f);
+		PlayerPrefs.SetFloat("1y", -2.6f);
+		PlayerPrefs.SetFloat("4x", -7.5f);
+		PlayerPrefs.SetFloat("4y", 0f);
+		Load("MapUI");
+		Play("click Town4", "wait 0.2", "click Town1", "wait 2");
+		Assert.Equal("CityUI", Level);
+		Assert.Equal(1, Get("CityArrive"));
 	}
 }
 
@@ -131,6 +146,18 @@ public class FightRules
 		Play("reload");
 		Assert.True(Shown("buttonA2"));
 		Assert.False(Shown("buttonB1"));
+		Assert.Equal(5, Get("PlayerAmmo"));
+	}
+
+	[Fact]
+	public void WithoutAmmoThereIsNothingToShoot()
+	{
+		NewGame();
+		Set("PlayerAmmo", 0);
+		Load("CombatUI");
+		Play("CoverButton");
+		Assert.False(Shown("buttonA1"));
+		Assert.False(Shown("buttonA2"));
 	}
 }
 
@@ -154,14 +181,15 @@ public class EventRules
 	}
 
 	[Theory]
-	[InlineData("ButtonB1Pressed", 7)]
-	[InlineData("ButtonC1Pressed", -10)]
-	public void GivingOrKillingGivesJunkAndReputation(string choice, int reputation)
+	[InlineData("ButtonB1Pressed", 7, 18)]
+	[InlineData("ButtonC1Pressed", -10, 20)]
+	public void GivingOrKillingGivesJunkAndReputation(string choice, int reputation, int food)
 	{
 		NewGame();
 		Meet(1);
 		Play(choice);
 		Assert.Equal(reputation, Get("Reputation"));
+		Assert.Equal(food, Get("PlayerFood"));
 		Assert.Equal(10, Get("PlayerJunk"));
 		Assert.False(Shown("ButtonB1"));
 		Assert.False(Shown("ButtonC1"));
@@ -242,6 +270,17 @@ public class StatusRules
 		Assert.Equal("SkillUI", Level);
 		Assert.Equal(1, Get("PlayerXPCount"));
 		Assert.Equal(0, Get("PlayerXP"));
+	}
+
+	[Fact]
+	public void TheLevelWaitsForTheExperienceNeeded()
+	{
+		NewGame();
+		Set("PlayerXPN", 150);
+		Set("PlayerXP", 100);
+		Play("wait 0.4");
+		Assert.Equal("MapUI", Level);
+		Assert.Equal("Experience till next level: 50", Text("PlayerXPLHolder"));
 	}
 
 	[Theory]

@@ -165,6 +165,11 @@ namespace UnityEngine
 		public static void Log(object message) { Console.WriteLine(message); }
 	}
 
+	public static class Mathf
+	{
+		public static int Min(int a, int b) { return a < b ? a : b; }
+	}
+
 	public static class Input
 	{
 		public static bool GetButtonDown(string buttonName) { return Engine.buttonsDown.Contains(buttonName); }
