@@ -3,9 +3,9 @@ using Xunit;
 using static Game;
 
 /// <summary>
-/// One test a job of shared/JOBS.md, played through the host.
+/// One test for each thing the game lets a player do, played through the host.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
 	[Fact]
 	public void NewGameDividesTheSuppliesWritesTheTownsAndLoadsTheMap()
