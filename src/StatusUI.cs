@@ -34,7 +34,7 @@ public class StatusUI : MonoBehaviour {
 	private GameObject PlayerXPLHolder;
 	
 	private Text PlayerName;
-	private Text PlayerCashInt;
+	private Text PlayerCashText;
 	private Text PlayerFoodText;
 	private Text PlayerAmmoText;
 	private Text PlayerMSText;
@@ -55,7 +55,7 @@ public class StatusUI : MonoBehaviour {
 	void Start () {
 		showStatus = PlayerPrefs.GetInt("PlayerStatus");
 		
-		PlayerCashInt = PlayerCashHolder.GetComponent<Text>();
+		PlayerCashText = PlayerCashHolder.GetComponent<Text>();
 		PlayerFoodText = PlayerFoodHolder.GetComponent<Text>();
 		PlayerAmmoText = PlayerAmmoHolder.GetComponent<Text>();
 		PlayerMSText = PlayerMSHolder.GetComponent<Text>();
@@ -123,7 +123,7 @@ public class StatusUI : MonoBehaviour {
 		PlayerMSText.text	= "Med: " + PlayerPrefs.GetInt("PlayerMed");
 		PlayerFuelText.text = "Fuel: " + PlayerPrefs.GetInt("PlayerFuel");
 		PlayerJunkText.text = "Junk: " + PlayerPrefs.GetInt("PlayerJunk");
-		PlayerCashInt.text  = "Cash: $" + PlayerPrefs.GetInt("PlayerCash");
+		PlayerCashText.text  = "Cash: $" + PlayerPrefs.GetInt("PlayerCash");
 		PlayerDayText.text  = "Day: " + PlayerPrefs.GetInt("Day");
 		PlayerHPText.text = "Health: " + PlayerPrefs.GetInt("PlayerHP") + "/" + PlayerPrefs.GetInt("PlayerMaxHP");
 		PlayerXPLText.text = "Experience till next level: " + displayString;

@@ -18,18 +18,18 @@ public class TradeUI : MonoBehaviour {
 	[SerializeField] private GameObject NPCMSHolder;
 	[SerializeField] private GameObject NPCFuelHolder;
 
-	private int i;
+	private int CityNumber;
 
 	private Text ReturnButtonText;
 	private Text PlayerName;
-	private Text PlayerCashInt;
+	private Text PlayerCashText;
 	private Text PlayerFoodText;
 	private Text PlayerAmmoText;
 	private Text PlayerMSText;
 	private Text PlayerFuelText;
 	private Text PlayerJunkText;
 	private Text NPCName;
-	private Text NPCCashInt;
+	private Text NPCCashText;
 	private Text NPCFoodText;
 	private Text NPCAmmoText;
 	private Text NPCMSText;
@@ -65,11 +65,11 @@ public class TradeUI : MonoBehaviour {
 	/// there, or the post's stock goes to another town.
 	/// </summary>
 	public void ReturnTown(){
-		PlayerPrefs.SetInt (i + "Food", NPCFood);
-		PlayerPrefs.SetInt (i + "Ammo", NPCAmmo);
-		PlayerPrefs.SetInt (i + "Med", NPCMed);
-		PlayerPrefs.SetInt (i + "Fuel", NPCFuel);
-		PlayerPrefs.SetInt (i + "Cash", NPCCash);
+		PlayerPrefs.SetInt (CityNumber + "Food", NPCFood);
+		PlayerPrefs.SetInt (CityNumber + "Ammo", NPCAmmo);
+		PlayerPrefs.SetInt (CityNumber + "Med", NPCMed);
+		PlayerPrefs.SetInt (CityNumber + "Fuel", NPCFuel);
+		PlayerPrefs.SetInt (CityNumber + "Cash", NPCCash);
 		// The post's state is saved before loading the city scene. After the load this object no
 		// longer exists.
 		Application.LoadLevel ("CityUI");
@@ -165,23 +165,23 @@ public class TradeUI : MonoBehaviour {
 	void Start () {
 		// CityArrive picks which town's PlayerPrefs keys are used. Missing keys read as 0 or an
 		// empty string, which gives an empty post.
-		i = PlayerPrefs.GetInt ("CityArrive");
-		CityName = PlayerPrefs.GetString ("City" + i);
+		CityNumber = PlayerPrefs.GetInt ("CityArrive");
+		CityName = PlayerPrefs.GetString ("City" + CityNumber);
 		PlayerFood = PlayerPrefs.GetInt ("PlayerFood");
 		PlayerAmmo = PlayerPrefs.GetInt ("PlayerAmmo");
 		PlayerMed = PlayerPrefs.GetInt ("PlayerMed");
 		PlayerFuel = PlayerPrefs.GetInt ("PlayerFuel");
 		PlayerJunk = PlayerPrefs.GetInt ("PlayerJunk");
 		PlayerCash = PlayerPrefs.GetInt ("PlayerCash");
-		NPCFood = PlayerPrefs.GetInt (i + "Food");
-		NPCAmmo = PlayerPrefs.GetInt (i + "Ammo");
-		NPCMed = PlayerPrefs.GetInt (i + "Med");
-		NPCFuel = PlayerPrefs.GetInt (i + "Fuel");
-		NPCCash = PlayerPrefs.GetInt (i + "Cash");
+		NPCFood = PlayerPrefs.GetInt (CityNumber + "Food");
+		NPCAmmo = PlayerPrefs.GetInt (CityNumber + "Ammo");
+		NPCMed = PlayerPrefs.GetInt (CityNumber + "Med");
+		NPCFuel = PlayerPrefs.GetInt (CityNumber + "Fuel");
+		NPCCash = PlayerPrefs.GetInt (CityNumber + "Cash");
 
 		// Each holder object must carry a Text component, or Update fails on first use.
 		ReturnButtonText = ReturnButton.GetComponent<Text>();
-		PlayerCashInt = PlayerCashHolder.GetComponent<Text>();
+		PlayerCashText = PlayerCashHolder.GetComponent<Text>();
 		PlayerFoodText = PlayerFoodHolder.GetComponent<Text>();
 		PlayerAmmoText = PlayerAmmoHolder.GetComponent<Text>();
 		PlayerMSText = PlayerMSHolder.GetComponent<Text>();
@@ -189,14 +189,14 @@ public class TradeUI : MonoBehaviour {
 		PlayerJunkText = PlayerJunkHolder.GetComponent<Text>();
 		PlayerName = PlayerNameHolder.GetComponent<Text>();
 		NPCName = NPCNameHolder.GetComponent<Text>();
-		NPCCashInt = NPCCashHolder.GetComponent<Text> ();
+		NPCCashText = NPCCashHolder.GetComponent<Text> ();
 		NPCFoodText = NPCFoodHolder.GetComponent<Text>();
 		NPCAmmoText = NPCAmmoHolder.GetComponent<Text>();
 		NPCMSText = NPCMSHolder.GetComponent<Text>();
 		NPCFuelText = NPCFuelHolder.GetComponent<Text>();
 
-		ReturnButtonText.text = "Return to " + PlayerPrefs.GetString("City" + i) + "'s City Center";
-		NPCName.text = PlayerPrefs.GetString("City" + i) + " Trade Post";
+		ReturnButtonText.text = "Return to " + PlayerPrefs.GetString("City" + CityNumber) + "'s City Center";
+		NPCName.text = PlayerPrefs.GetString("City" + CityNumber) + " Trade Post";
 
 		PlayerName.text = PlayerPrefs.GetString ("PlayerName");
 	}
@@ -228,13 +228,13 @@ public class TradeUI : MonoBehaviour {
 		MedBuy = MedSell * 2;
 		FuelBuy = FuelSell * 2;
 
-		PlayerCashInt.text = "$   " + PlayerCash.ToString ();
+		PlayerCashText.text = "$   " + PlayerCash.ToString ();
 		PlayerFoodText.text = "$" + FoodSell.ToString() + "    No." + PlayerFood.ToString ();
 		PlayerAmmoText.text = "$" + AmmoSell.ToString() + "    No." + PlayerAmmo.ToString ();
 		PlayerMSText.text = "$" + MedSell.ToString() + "    No." + PlayerMed.ToString ();
 		PlayerFuelText.text = "$" + FuelSell.ToString() + "    No." + PlayerFuel.ToString ();
 		PlayerJunkText.text = "$" + JunkSell.ToString () + "    No." + PlayerJunk.ToString ();
-		NPCCashInt.text = "$   " + NPCCash.ToString ();
+		NPCCashText.text = "$   " + NPCCash.ToString ();
 		NPCFoodText.text = "No." + NPCFood.ToString () + "    $" + FoodBuy.ToString ();
 		NPCAmmoText.text = "No." + NPCAmmo.ToString () + "    $" + AmmoBuy.ToString ();
 		NPCMSText.text = "No." + NPCMed.ToString () + "    $" + MedBuy.ToString ();
