@@ -41,9 +41,9 @@ public class CityUI : MonoBehaviour {
 			// Integer division happens before the float conversion, so the average is truncated.
 			// NPCCash/1000 adds only whole thousands. For example, 12+8+4+6+(900/1000=0) = 30, and
 			// 30/5 = 6.
-			float temp = (NPCFood + NPCAmmo + NPCMed + NPCFuel + NPCCash/1000)/5;
+			float wealth = (NPCFood + NPCAmmo + NPCMed + NPCFuel + NPCCash/1000)/5;
 			// This always gives at least one guard. An average of 6 gives 1 + 1 = 2 enemies.
-			PlayerPrefs.SetInt ("EnemyNum", 1 + (int)(temp/4));
+			PlayerPrefs.SetInt ("EnemyNum", 1 + (int)(wealth/4));
 			PlayerPrefs.SetInt ("isFireFight", 1);
 			// Fleeing is disabled for town fights. Combat reads canRun with a default of 1, so it
 			// must be written as 0 here.
@@ -114,18 +114,18 @@ public class CityUI : MonoBehaviour {
 
 		// The wealth tier uses the same truncated average as the guard count in OptionAttackTown,
 		// so richer towns get both better text and more guards.
-		float temp = (NPCFood + NPCAmmo + NPCMed + NPCFuel + NPCCash/1000)/5;
-		if (temp >= 20) {
-			CityDescText.text += CityName.ToString () + " is a town prosporeus as it gets these days.";
+		float wealth = (NPCFood + NPCAmmo + NPCMed + NPCFuel + NPCCash/1000)/5;
+		if (wealth >= 20) {
+			CityDescText.text += CityName + " is a town prosporeus as it gets these days.";
 		}
-		else if (temp >= 10) {
-			CityDescText.text += CityName.ToString () + " is a decent enough settlement.";
+		else if (wealth >= 10) {
+			CityDescText.text += CityName + " is a decent enough settlement.";
 		}
-		else if (temp >= 5) {
-			CityDescText.text += CityName.ToString () + " is a camp of miserable people.";
+		else if (wealth >= 5) {
+			CityDescText.text += CityName + " is a camp of miserable people.";
 		}
-		else if (temp < 5) {
-			CityDescText.text += "A bunch of depressed people lives in " + CityName.ToString () + ".";
+		else if (wealth < 5) {
+			CityDescText.text += "A bunch of depressed people lives in " + CityName + ".";
 		}
 
 		if (NPCFood >= 20) {
@@ -207,15 +207,15 @@ public class CityUI : MonoBehaviour {
 		PlayerMaxHP = PlayerPrefs.GetInt ("PlayerMaxHP");
 		// CityArrive is the index used to build the per-town keys, for example "City3" and
 		// "3Food".
-		int temp = PlayerPrefs.GetInt("CityArrive");
-		CityName = PlayerPrefs.GetString ("City" + temp);
-		CityNameText.text = PlayerPrefs.GetString ("City" + temp);
+		int cityNumber = PlayerPrefs.GetInt("CityArrive");
+		CityName = PlayerPrefs.GetString ("City" + cityNumber);
+		CityNameText.text = PlayerPrefs.GetString ("City" + cityNumber);
 
-		NPCFood = PlayerPrefs.GetInt (temp + "Food");
-		NPCAmmo = PlayerPrefs.GetInt (temp + "Ammo");
-		NPCMed = PlayerPrefs.GetInt (temp + "Med");
-		NPCFuel = PlayerPrefs.GetInt (temp + "Fuel");
-		NPCCash = PlayerPrefs.GetInt (temp + "Cash");
+		NPCFood = PlayerPrefs.GetInt (cityNumber + "Food");
+		NPCAmmo = PlayerPrefs.GetInt (cityNumber + "Ammo");
+		NPCMed = PlayerPrefs.GetInt (cityNumber + "Med");
+		NPCFuel = PlayerPrefs.GetInt (cityNumber + "Fuel");
+		NPCCash = PlayerPrefs.GetInt (cityNumber + "Cash");
 
 
 		PlayerFood = PlayerPrefs.GetInt ("PlayerFood");
@@ -239,15 +239,15 @@ public class CityUI : MonoBehaviour {
 		CityDescText = CityDescHolder.GetComponent<Text>();
 		PlayerMed = PlayerPrefs.GetInt ("PlayerMed");
 		PlayerMaxHP = PlayerPrefs.GetInt ("PlayerMaxHP");
-		int temp = PlayerPrefs.GetInt("CityArrive");
-		CityName = PlayerPrefs.GetString ("City" + temp);
-		CityNameText.text = PlayerPrefs.GetString ("City" + temp);
+		int cityNumber = PlayerPrefs.GetInt("CityArrive");
+		CityName = PlayerPrefs.GetString ("City" + cityNumber);
+		CityNameText.text = PlayerPrefs.GetString ("City" + cityNumber);
 		
-		NPCFood = PlayerPrefs.GetInt (temp + "Food");
-		NPCAmmo = PlayerPrefs.GetInt (temp + "Ammo");
-		NPCMed = PlayerPrefs.GetInt (temp + "Med");
-		NPCFuel = PlayerPrefs.GetInt (temp + "Fuel");
-		NPCCash = PlayerPrefs.GetInt (temp + "Cash");
+		NPCFood = PlayerPrefs.GetInt (cityNumber + "Food");
+		NPCAmmo = PlayerPrefs.GetInt (cityNumber + "Ammo");
+		NPCMed = PlayerPrefs.GetInt (cityNumber + "Med");
+		NPCFuel = PlayerPrefs.GetInt (cityNumber + "Fuel");
+		NPCCash = PlayerPrefs.GetInt (cityNumber + "Cash");
 		
 		
 		PlayerFood = PlayerPrefs.GetInt ("PlayerFood");

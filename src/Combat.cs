@@ -302,18 +302,18 @@ public class Combat : MonoBehaviour {
 		playerTookDmg = false;
 		damageTaken = 0;
 			for (int i = 0; i < enemyNum; i ++) {
-				int dice2 = Random.Range (1,101);
+				int dice = Random.Range (1,101);
 				// The roll is 1 to 100 and uses a strict less-than. Accuracy 70 hits on 69 of 100
 				// rolls, or 39 with cover (70 - 30).
-				if (dice2 < (enemyAccuracy - coverDef)) {
+				if (dice < (enemyAccuracy - coverDef)) {
 					// The cast applies before defense is subtracted. 30 × 1.5 = 45, then 45 - 10
 					// armor = 35 damage.
-					float temp = enemyDamage * enemyAdvantage;
-					playerHealth -= (int) temp - defense;
+					float damage = enemyDamage * enemyAdvantage;
+					playerHealth -= (int) damage - defense;
 					PlayerPrefs.SetInt ("PlayerHP", playerHealth);
 
 					// This reports the amount actually subtracted after advantage and armor.
-					damageTaken += (int) temp - defense;
+					damageTaken += (int) damage - defense;
 					playerTookDmg = true;
 				}
 			}
@@ -321,15 +321,15 @@ public class Combat : MonoBehaviour {
 				// Charging or taking cover sets movedThisTurn and skips the growth. Cover halves
 				// the maximum gain per turn.
 				if (enemyNum > 1 && movedThisTurn == false) {
-					float temp;
+					float gain;
 					if (behindCover == false) {
-						temp = Random.Range (0, 0.9f);
+						gain = Random.Range (0, 0.9f);
 								
 								}
 					else {
-						temp = Random.Range (0, 0.5f);
+						gain = Random.Range (0, 0.5f);
 						}
-					enemyAdvantage += temp;
+					enemyAdvantage += gain;
 					
 					if (enemyAdvantage > 2.5f) {
 						enemyAdvantage = 2.5f;

@@ -54,10 +54,10 @@ public class DailyCostUI : MonoBehaviour {
 				PlayerPrefs.SetInt ("PlayerHP", PlayerHP);
 			}
 
-			int temp = Random.Range (1, 101);
+			int dice = Random.Range (1, 101);
 			// The roll is 1 to 100 and uses a strict less-than, so an event has a 39% chance per
 			// day. eventNo ranges from 0 to 4.
-			if (temp < 40) {
+			if (dice < 40) {
 				int eventNo = Random.Range (0, 5);
 				PlayerPrefs.SetInt ("EventNo", eventNo);
 
@@ -68,11 +68,9 @@ public class DailyCostUI : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		int temp;
-		temp = PlayerPrefs.GetInt ("DailyCost");
 		// DailyCost must be 1 in PlayerPrefs. The Timer flag ensures only one Daily loop is ever
 		// started per scene instance.
-		if (temp == 1 && Timer == false ) {				
+		if (PlayerPrefs.GetInt ("DailyCost") == 1 && Timer == false ) {				
 				Timer = true;		
 				StartCoroutine (Daily (1.0f));
 		}

@@ -79,7 +79,7 @@ public class StatusUI : MonoBehaviour {
 		int playerXP = PlayerPrefs.GetInt("PlayerXP");
 		
 		// The remaining XP shown, e.g. 100 needed minus 30 earned shows 70.
-		int displayString = borderXP - playerXP;
+		int remainingXP = borderXP - playerXP;
 		
 		// On level-up the count rises, XP returns to 0 and the skill scene loads. LoadLevel takes
 		// effect at the end of the frame, so the lines below still run on this tick.
@@ -126,7 +126,7 @@ public class StatusUI : MonoBehaviour {
 		PlayerCashText.text  = "Cash: $" + PlayerPrefs.GetInt("PlayerCash");
 		PlayerDayText.text  = "Day: " + PlayerPrefs.GetInt("Day");
 		PlayerHPText.text = "Health: " + PlayerPrefs.GetInt("PlayerHP") + "/" + PlayerPrefs.GetInt("PlayerMaxHP");
-		PlayerXPLText.text = "Experience till next level: " + displayString;
+		PlayerXPLText.text = "Experience till next level: " + remainingXP;
 		PlayerReputationText.text = "Reputation: " + PlayerPrefs.GetInt("Reputation");
 		yield return new WaitForSeconds(0.3f);
 		Timer = false;
