@@ -23,11 +23,11 @@ public class MapUI : MonoBehaviour {
 
 			for (int i = 1; i <= 20; i++)
 			{
-				Vector3 myPosRef = new Vector3(PlayerPrefs.GetFloat(i + "x"), PlayerPrefs.GetFloat(i + "y"), 0);
+				Vector3 townPos = new Vector3(PlayerPrefs.GetFloat(i + "x"), PlayerPrefs.GetFloat(i + "y"), 0);
 
 				Town = GameObject.Find("Town"+i);
 				Town.GetComponent<Town>().TownNumber = i;
-				Town.transform.position = myPosRef;
+				Town.transform.position = townPos;
 			}
 
 			// Set only on first start, to town 1's position, so Move treats town 1 as the town the
