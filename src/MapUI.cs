@@ -14,7 +14,6 @@ public class MapUI : MonoBehaviour {
 	public GameObject Town;
 	
 	private bool isPlayerMoving;
-	private Vector3 arrivedPos;
 	private float moveSpeed = 50f;
 	// Use this for initialization
 	void Start () {
@@ -29,10 +28,6 @@ public class MapUI : MonoBehaviour {
 				Town.GetComponent<Town>().TownNumber = i;
 				Town.transform.position = townPos;
 			}
-
-			// Set only on first start, to town 1's position, so Move treats town 1 as the town the
-			// player is at.
-			arrivedPos = new Vector3(PlayerPrefs.GetFloat("1x"),PlayerPrefs.GetFloat("1y"), 0);
 		}
 		Player.transform.position = new Vector3(PlayerPrefs.GetFloat("PlayerX"), PlayerPrefs.GetFloat("PlayerY"), 0);
 		
@@ -68,25 +63,12 @@ public class MapUI : MonoBehaviour {
 		// Velocity is cleared before each new push, so a click changes direction instead of adding
 		// to the old motion.
 		Player.rigidbody2D.velocity = new Vector2(0f, 0f);
-		// Move towards a different town
-		if (moveToPos != arrivedPos)
-		{
-			isPlayerMoving = true;
-			print ("Move function is called to " + moveToPos);
-			Vector3 Direction = moveToPos - Player.transform.position;
-			Direction.Normalize();
-			PlayerPrefs.SetInt("DailyCost", 1);
-			Player.rigidbody2D.AddForce(Direction * moveSpeed );
-		}
-		// or back to the town we arrived at, also while on the way to another
-		else
-		{
-			isPlayerMoving = true;
-			print ("Move function is called to " + moveToPos);
-			Vector3 Direction = moveToPos - Player.transform.position;
-			Direction.Normalize();
-			Player.rigidbody2D.AddForce(Direction * moveSpeed );
-			PlayerPrefs.SetInt("DailyCost", 1);
-		}
+		// Move towards the clicked town, also the one we arrived at and also on the way to another
+		isPlayerMoving = true;
+		print ("Move function is called to " + moveToPos);
+		Vector3 Direction = moveToPos - Player.transform.position;
+		Direction.Normalize();
+		PlayerPrefs.SetInt("DailyCost", 1);
+		Player.rigidbody2D.AddForce(Direction * moveSpeed );
 	}
 }
